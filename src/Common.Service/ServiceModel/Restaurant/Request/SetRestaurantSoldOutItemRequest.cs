@@ -1,0 +1,30 @@
+using Common.Service.ServiceModel.Restaurant.Response;
+using ServiceStack;
+using StandardHelper.Models.Services.Interfaces;
+
+namespace Common.Service.ServiceModel.Restaurant.Request
+{
+    [System.Serializable]
+    public class SetRestaurantSoldOutItemRequest : IReturn<RestaurantSoldOutItemsResponse>, ISetRestaurantSoldOutItemRequest
+    {
+        public long? ItemId { get; set; }
+        
+        public double? Quantity { get; set; }
+        
+        public bool Available { get; set; }
+        
+        public string CreatedBy { get; set; }
+
+        public SetRestaurantSoldOutItemRequest()
+        {
+        }
+
+        public SetRestaurantSoldOutItemRequest(long? itemId, double? quantity, bool available, string createdBy)
+        {
+            ItemId = itemId;
+            Quantity = quantity;
+            Available = available;
+            CreatedBy = createdBy;
+        }
+    }
+}

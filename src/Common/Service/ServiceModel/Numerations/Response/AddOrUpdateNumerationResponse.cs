@@ -1,0 +1,19 @@
+using Common.Model;
+using Common.Service.ServiceHelper;
+
+namespace Common.Service.ServiceModel.Numerations.Response
+{
+    public class AddOrUpdateNumerationResponse : ResponseModel
+    {
+        public NumerationsModel NumerationsModel { get; set; }
+
+        public AddOrUpdateNumerationResponse(NumerationsModel numerationsModel) : base(numerationsModel != null)
+        {
+            NumerationsModel = numerationsModel;
+        }
+
+        public AddOrUpdateNumerationResponse(System.Exception ex, int code) : base(ex, code)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Common.Model;
+using Common.Service.ServiceHelper;
+
+namespace Common.Service.ServiceModel.Numerations.Response
+{
+    public class TakeNumerationResponse : ResponseModel
+    {
+        public NumerationsModel NumerationsModel { get; set; }
+
+        public TakeNumerationResponse(NumerationsModel numerationsModel) : base(numerationsModel != null)
+        {
+            NumerationsModel = numerationsModel;
+        }
+
+        public TakeNumerationResponse(System.Exception ex, int code) : base(ex, code)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Common.Model.Filter;
+using Common.Service.ServiceModel.ItemsCategories.Response;
+using ServiceStack;
+
+namespace Common.Service.ServiceModel.ItemsCategories.Request
+{
+    [System.Serializable]
+    public class GetItemsCategoriesCountRequest : IReturn<GetItemsCategoriesCountResponse>
+    {
+        public ItemsCategoriesFilter Filter { get; set; }
+
+        public GetItemsCategoriesCountRequest(ItemsCategoriesFilter filter)
+        {
+            Filter = filter;
+        }
+    }
+}
