@@ -1,4 +1,3 @@
-using Common.Custom;
 using Common.Enum;
 using Common.Helper.Extention;
 using Common.Model;
@@ -99,7 +98,7 @@ namespace Common.Helper
                         }
                         else
                         {
-                            ret = row.Split(',')?[0].ToIntOrNull() ?? 1;
+                            ret = row.Split(',')?[1].ToIntOrNull() ?? 1;
                         }
                         break;
                     case DeviceImportType.Sacos:

@@ -227,7 +227,7 @@ namespace Common.Helper
                     }
                     else if (!others)
                     {
-                        expirations.AddRange(LottiScadenze.DaTesto(other.Text).Expirations);
+                        expirations.AddRange(LottiScadenze.DaTesto(other.Text).Scadenze);
                     }
                 }
                 if (!others && !expiration)

@@ -51,7 +51,7 @@ namespace Client.Services
             catch (Exception ex)
             {
                 Common.Helper.Logger.Error(ex);
-                return new ChiediAssistenteIaResponse(ex) { Esito = false, Motivo = motivoIa(ex) };
+                return new ChiediAssistenteIaResponse(ex, 0) { Esito = false, Motivo = motivoIa(ex) };
             }
         }
 

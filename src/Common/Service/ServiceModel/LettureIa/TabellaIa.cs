@@ -75,9 +75,9 @@ namespace Common.Service.ServiceModel.LettureIa {
                 return this;
             }
 
-            int[] tenute = Enumerable.Range(0, Colonne.Length)
-                .Where(i => chieste.Any(a => string.Equals(a, Colonne[i], StringComparison.OrdinalIgnoreCase)))
-                .ToArray();
+            int[] tenute = chieste
+                .Select(a => Array.FindIndex(Colonne, c => string.Equals(a, c, StringComparison.OrdinalIgnoreCase)))
+                .Where(i => i >= 0).Distinct().ToArray();
 
             if (tenute.Length == 0) {
                 return this;

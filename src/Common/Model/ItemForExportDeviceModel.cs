@@ -1,0 +1,16 @@
+using System;
+
+namespace Common.Model
+{
+    [Serializable]
+    public class ItemForExportDeviceModel
+    {
+        public string Barcode { get; set; }
+
+        public string Description { get; set; }
+
+        public double Quantity { get; set; }
+
+        public double Price { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Common.Model
+{
+    [Serializable]
+    public class ItemsCategoryModel
+    {
+        public long ID { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common.Service.ServiceModel.Avvisi
+{
+    /// <summary>Quanto è urgente un avviso.</summary>
+    public enum LivelloAvviso
+    {
+        Critico,
+        Importante,
+        Informativo
+    }
+}

@@ -1,0 +1,21 @@
+using Common.Model;
+using Common.Service.ServiceHelper;
+using System;
+
+namespace Common.Service.ServiceModel.Documents
+{
+    [Serializable]
+    public class GetDefaultNumerationDefaultResponse : ResponseModel
+    {
+        public NumerationsModel NumerationsModel { get; set; }
+
+        public GetDefaultNumerationDefaultResponse(NumerationsModel numerationsModel) : base(numerationsModel != null)
+        {
+            NumerationsModel = numerationsModel;
+        }
+
+        public GetDefaultNumerationDefaultResponse(Exception ex, int code) : base(ex, code)
+        {
+        }
+    }
+}
