@@ -34,7 +34,9 @@ namespace Server
         /// <summary>True when it held any of them.</summary>
         public bool Delete(IEnumerable<T> models)
         {
-            return (models ?? Enumerable.Empty<T>()).Select(s => _items.Remove(_id(s))).ToList().Contains(true);
+            bool held = false;
+            foreach (T model in models ?? Enumerable.Empty<T>()) held |= _items.Remove(_id(model));
+            return held;
         }
     }
 }

@@ -32,8 +32,12 @@ namespace ServiceStack
             {
                 if (Timeout.HasValue) http.Timeout = Timeout.Value;
                 string url = BaseUri + "json/reply/" + requestDto.GetType().Name;
-                var content = new StringContent(JsonSerializer.SerializeToString(requestDto, requestDto.GetType()), Encoding.UTF8, "application/json");
-                using (var response = http.PostAsync(url, content).GetAwaiter().GetResult())
+                var request = new HttpRequestMessage(HttpMethod.Post, url)
+                {
+                    Content = new StringContent(JsonSerializer.SerializeToString(requestDto, requestDto.GetType()), Encoding.UTF8, "application/json")
+                };
+                // Timeout bounds the wait for the answer's headers, ReadWriteTimeout the reading of its body.
+                using (var response = http.SendAsync(request, HttpCompletionOption.ResponseHeadersRead).GetAwaiter().GetResult())
                 using (var reading = new CancellationTokenSource(ReadWriteTimeout ?? System.Threading.Timeout.InfiniteTimeSpan))
                 {
                     string body = response.Content.ReadAsStringAsync(reading.Token).GetAwaiter().GetResult();
@@ -55,6 +59,7 @@ namespace ServiceStack
             }
         }
 
+        /// <summary>Nothing to free: each Post makes and frees its own connection.</summary>
         public void Dispose()
         {
         }
