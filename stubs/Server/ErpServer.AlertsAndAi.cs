@@ -48,11 +48,12 @@ namespace Server
             });
             on<EsportaAnalisiIaRequest>(r =>
             {
-                var unknown = (r.Analisi ?? new AnalisiIaModel[0]).FirstOrDefault(f => !_seed.Tabelle.ContainsKey(f.Strumento ?? ""));
+                AnalisiIaModel[] analyses = r.Analisi ?? new AnalisiIaModel[0];
+                AnalisiIaModel unknown = analyses.FirstOrDefault(f => !_seed.Tabelle.ContainsKey(f.Strumento ?? ""));
                 if (unknown != null) return new EsportaAnalisiIaResponse { Problema = unknownTool(unknown) };
                 return new EsportaAnalisiIaResponse
                 {
-                    Tabelle = r.Analisi.Select(s =>
+                    Tabelle = analyses.Select(s =>
                     {
                         TabellaIa t = _seed.Tabelle[s.Strumento];
                         return new TabellaIa { Titolo = s.Titolo ?? t.Titolo, Colonne = t.Colonne, Righe = t.Righe, Totale = t.Totale, RigheTotali = t.RigheTotali, Note = t.Note };
