@@ -18,7 +18,6 @@ namespace Server
         readonly HttpListener _listener = new HttpListener();
         readonly Dictionary<string, (Type Request, Func<object, object> Answer)> _operations = new Dictionary<string, (Type, Func<object, object>)>();
         readonly Seed _seed;
-        Thread _thread;
 
         public string Url { get; }
 
@@ -41,7 +40,7 @@ namespace Server
         public void Start()
         {
             _listener.Start();
-            _thread = new Thread(() =>
+            var thread = new Thread(() =>
             {
                 while (_listener.IsListening)
                 {
@@ -57,7 +56,7 @@ namespace Server
                     reply(context);
                 }
             }) { IsBackground = true };
-            _thread.Start();
+            thread.Start();
         }
 
         void reply(HttpListenerContext context)
