@@ -41,6 +41,15 @@ namespace Common.Tests
         }
 
         [Theory]
+        [InlineData("LOTTO NR 241110")]
+        [InlineData("Lotto Nr.241110")]
+        [InlineData("LOTTO N. 241110")]
+        public void IlLottoDopoNumeroONr(string testo)
+        {
+            Assert.Equal(new[] { "241110" }, LottiScadenze.DaTesto(testo).Lotti);
+        }
+
+        [Theory]
         [InlineData("LOTTO ABCDEF")]
         [InlineData("LOT A1")]
         [InlineData("BATCH")]
