@@ -43,6 +43,8 @@ namespace Common.Tests
         [Theory]
         [InlineData("LOTTO NR 241110")]
         [InlineData("Lotto Nr.241110")]
+        [InlineData("Lotto numero 241110")]
+        [InlineData("LOTTO N.RO 241110")]
         [InlineData("LOTTO N. 241110")]
         public void IlLottoDopoNumeroONr(string testo)
         {

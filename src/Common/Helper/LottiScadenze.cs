@@ -7,7 +7,7 @@ namespace Common.Helper
     public static class LottiScadenze
     {
         static readonly Regex _lotto = new Regex(@"(?<![A-Z0-9])(?:N\.?\s*)?(?:LOTTO|LOTTI|LOT|BATCH)(?![A-Z])
-                                            \.?\s*(?:NR\.?\s*|N[.°]?\s*|\#\s*)?[:=]?\s*
+                                            \.?\s*(?:NUMERO\s*|N\.?RO?\.?\s*|N[.°]?\s*|\#\s*)?[:=]?\s*
                                             ([A-Z0-9][A-Z0-9\-/\.]*)",
             RegexOptions.IgnoreCase | RegexOptions.IgnorePatternWhitespace);
 
