@@ -63,15 +63,15 @@ namespace Common.Helper
             foreach (XElement body in children(doc.Root, "FatturaElettronicaBody"))
             {
                 XElement gen = child(body, "DatiGenerali");
-                XElement doc1 = child(gen, "DatiGeneraliDocumento");
+                XElement documentData = child(gen, "DatiGeneraliDocumento");
                 XElement goods = child(body, "DatiBeniServizi");
                 ElectronicInvoice invoice = new ElectronicInvoice
                 {
-                    DocumentType = value(doc1, "TipoDocumento"),
-                    Number = value(doc1, "Numero"),
-                    Date = date(value(doc1, "Data")),
-                    Total = number(value(doc1, "ImportoTotaleDocumento")),
-                    StampDuty = number(value(child(doc1, "DatiBollo"), "ImportoBollo")),
+                    DocumentType = value(documentData, "TipoDocumento"),
+                    Number = value(documentData, "Numero"),
+                    Date = date(value(documentData, "Data")),
+                    Total = number(value(documentData, "ImportoTotaleDocumento")),
+                    StampDuty = number(value(child(documentData, "DatiBollo"), "ImportoBollo")),
                     Iban = children(child(body, "DatiPagamento"), "DettaglioPagamento").Select(pay => value(pay, "IBAN")).FirstOrDefault(iban => !string.IsNullOrWhiteSpace(iban))
                 };
                 foreach (XElement ddt in children(gen, "DatiDDT"))
@@ -189,9 +189,9 @@ namespace Common.Helper
             foreach (ElectronicInvoiceOtherData other in l.OtherData)
             {
                 string type = other.Type ?? "";
-                bool others = _lotType.IsMatch(type);
+                bool isLot = _lotType.IsMatch(type);
                 bool expiration = _expirationType.IsMatch(type);
-                if (others)
+                if (isLot)
                 {
                     (List<string> Lots, List<DateTime> Expirations) found = LottiScadenze.DaTesto(other.Text);
                     string lot = LottiScadenze.SenzaScadenza(other.Text ?? other.Number);
@@ -220,17 +220,17 @@ namespace Common.Helper
                 }
                 if (expiration)
                 {
-                    DateTime? parsedExpiration = LottiScadenze.Scadenza(other.Date) ?? (!others ? LottiScadenze.Scadenza(other.Text) : (DateTime?)null);
+                    DateTime? parsedExpiration = LottiScadenze.Scadenza(other.Date) ?? (!isLot ? LottiScadenze.Scadenza(other.Text) : (DateTime?)null);
                     if (parsedExpiration.HasValue)
                     {
                         expirations.Add(parsedExpiration.Value);
                     }
-                    else if (!others)
+                    else if (!isLot)
                     {
                         expirations.AddRange(LottiScadenze.DaTesto(other.Text).Scadenze);
                     }
                 }
-                if (!others && !expiration)
+                if (!isLot && !expiration)
                 {
                     addText(other.Text);
                 }

@@ -74,11 +74,11 @@ namespace Client.Services
             return false;
         }
 
-        public GetDefaultNumerationDefaultResponse GetDefaultNumerationDefault(NumerationType custInvoice)
+        public GetDefaultNumerationDefaultResponse GetDefaultNumerationDefault(NumerationType numerationType)
         {
             try
             {
-                var result = _service.EncryptedClient.Post(new GetDefaultNumerationDefaultRequest(custInvoice, true));
+                var result = _service.EncryptedClient.Post(new GetDefaultNumerationDefaultRequest(numerationType, true));
 
                 return result;
             }

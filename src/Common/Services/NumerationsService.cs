@@ -37,11 +37,11 @@ namespace Client.Services
             return null;
         }
 
-        public AddOrUpdateNumerationResponse AddOrUpdateItemPrefix(NumerationsModel itemPrefixModel)
+        public AddOrUpdateNumerationResponse AddOrUpdateItemPrefix(NumerationsModel numerationsModel)
         {
             try
             {
-                var response = _service.EncryptedClient.Post(new AddOrUpdateNumerationRequest(itemPrefixModel));
+                var response = _service.EncryptedClient.Post(new AddOrUpdateNumerationRequest(numerationsModel));
                 return response;
             }
             catch(Exception ex)
@@ -51,11 +51,11 @@ namespace Client.Services
             return null;
         }
 
-        public DeleteNumerationResponse DeleteItemPrefix(NumerationsModel[] itemPrefixModels)
+        public DeleteNumerationResponse DeleteItemPrefix(NumerationsModel[] numerationsModels)
         {
             try
             {
-                var response = _service.EncryptedClient.Post(new DeleteNumerationsRequest(itemPrefixModels));
+                var response = _service.EncryptedClient.Post(new DeleteNumerationsRequest(numerationsModels));
                 return response;
             }
             catch(Exception ex)

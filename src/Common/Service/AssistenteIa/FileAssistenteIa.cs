@@ -257,14 +257,14 @@ namespace Common.Helper
                     rottura = riga;
                 }
                 cellaTesto(foglio.CreateRow(riga), 0, g.Titolo ?? "", stili.TitoloGrafico);
-                int dati = riga + 1, head = dati + righe + 1;
-                IRow testa = foglio.CreateRow(head);
+                int dati = riga + 1, rigaTesta = dati + righe + 1;
+                IRow testa = foglio.CreateRow(rigaTesta);
                 cellaTesto(testa, 0, "", stili.Intestazione);
                 for (int c = 0; c < serie.Length; c++) cellaTesto(testa, c + 1, serie[c].Nome ?? "", stili.Intestazione);
                 var tipi = serie.Select(s => tipoPerNome(s.Nome, s.Valori.All(a => a == Math.Floor(a)))).ToArray();
                 for (int e = 0; e < etichette.Length; e++)
                 {
-                    IRow dato = foglio.CreateRow(head + 1 + e);
+                    IRow dato = foglio.CreateRow(rigaTesta + 1 + e);
                     cellaTesto(dato, 0, etichette[e], stili.Cella(TipoColonna.Testo, e % 2 == 1, false));
                     for (int c = 0; c < serie.Length; c++)
                     {
@@ -274,7 +274,7 @@ namespace Common.Helper
                             : tipi[c] == TipoColonna.Euro ? TipoColonna.EuroIntero : tipi[c], e % 2 == 1, false);
                     }
                 }
-                int primaSerie = head + 1, ultimaSerie = head + etichette.Length;
+                int primaSerie = rigaTesta + 1, ultimaSerie = rigaTesta + etichette.Length;
                 IClientAnchor ancora = disegni.CreateAnchor(0, 0, 0, 0, 0, dati, colonne, dati + righe);
                 XSSFChart grafico = (XSSFChart)disegni.CreateChart(ancora);
                 grafico.GetOrCreateLegend().Position = g.Tipo == "torta" ? LegendPosition.Right : LegendPosition.Bottom;
@@ -282,11 +282,11 @@ namespace Common.Helper
                     new CellRangeAddress(primaSerie, ultimaSerie, 0, 0));
                 if (g.Tipo == "torta")
                 {
-                    var dati2 = grafico.ChartDataFactory.CreatePieChartData<string, double>();
-                    var s = dati2.AddSeries(categorie, DataSources.FromNumericCellRange(foglio,
+                    var datiGrafico = grafico.ChartDataFactory.CreatePieChartData<string, double>();
+                    var s = datiGrafico.AddSeries(categorie, DataSources.FromNumericCellRange(foglio,
                         new CellRangeAddress(primaSerie, ultimaSerie, 1, 1)));
                     s.SetTitle(serie[0].Nome ?? "");
-                    grafico.Plot(dati2);
+                    grafico.Plot(datiGrafico);
                 }
                 else
                 {
@@ -296,25 +296,25 @@ namespace Common.Helper
                     asseValori.SetCrossBetween(AxisCrossBetween.Between);
                     if (g.Tipo == "linee")
                     {
-                        var dati2 = grafico.ChartDataFactory.CreateLineChartData<string, double>();
+                        var datiGrafico = grafico.ChartDataFactory.CreateLineChartData<string, double>();
                         for (int c = 0; c < serie.Length; c++)
                         {
-                            var s = dati2.AddSeries(categorie, DataSources.FromNumericCellRange(foglio,
+                            var s = datiGrafico.AddSeries(categorie, DataSources.FromNumericCellRange(foglio,
                                 new CellRangeAddress(primaSerie, ultimaSerie, c + 1, c + 1)));
                             s.SetTitle(serie[c].Nome ?? "");
                         }
-                        grafico.Plot(dati2, asseCategorie, asseValori);
+                        grafico.Plot(datiGrafico, asseCategorie, asseValori);
                     }
                     else
                     {
-                        var dati2 = grafico.ChartDataFactory.CreateColumnChartData<string, double>();
+                        var datiGrafico = grafico.ChartDataFactory.CreateColumnChartData<string, double>();
                         for (int c = 0; c < serie.Length; c++)
                         {
-                            var s = dati2.AddSeries(categorie, DataSources.FromNumericCellRange(foglio,
+                            var s = datiGrafico.AddSeries(categorie, DataSources.FromNumericCellRange(foglio,
                                 new CellRangeAddress(primaSerie, ultimaSerie, c + 1, c + 1)));
                             s.SetTitle(serie[c].Nome ?? "");
                         }
-                        grafico.Plot(dati2, asseCategorie, asseValori);
+                        grafico.Plot(datiGrafico, asseCategorie, asseValori);
                     }
                 }
                 // Senza titolo automatico, con griglia leggera, linee dritte e

@@ -7,8 +7,8 @@ namespace Common.Service.ServiceModel.Departments {
     public class GetDepartmentsCountRequest : IReturn<GetDepartmentsCountResponse> {
         public DepartmentFilter Filter { get; set; }
 
-        public GetDepartmentsCountRequest(DepartmentFilter vatFilter) {
-            Filter = vatFilter;
+        public GetDepartmentsCountRequest(DepartmentFilter filter) {
+            Filter = filter;
         }
     }
 }

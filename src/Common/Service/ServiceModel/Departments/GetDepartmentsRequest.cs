@@ -7,8 +7,8 @@ namespace Common.Service.ServiceModel.Departments {
     public class GetDepartmentsRequest : IReturn<GetDepartmentsResponse> {
         public DepartmentFilter Filter { get; set; }
 
-        public GetDepartmentsRequest(DepartmentFilter vatFilter) {
-            Filter = vatFilter;
+        public GetDepartmentsRequest(DepartmentFilter filter) {
+            Filter = filter;
         }
     }
 }
