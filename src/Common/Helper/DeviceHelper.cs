@@ -103,7 +103,7 @@ namespace Common.Helper
                         break;
                     case DeviceImportType.Sacos:
 
-                        ret = (row.Substring(14).Trim()).ToIntOrNull() ?? 1;
+                        ret = row.Substring(14).Trim().ToIntOrNull() ?? 1;
                         break;
                     default:
                         ret = row.Substring(20).Trim().ToInt();

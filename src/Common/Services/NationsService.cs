@@ -14,9 +14,7 @@ namespace Client.Services
         {
             try
             {
-                var models = _service.EncryptedClient.Post(new GetNationsRequest(nationFilter));
-
-                return models.NationModels;
+                return _service.EncryptedClient.Post(new GetNationsRequest(nationFilter)).NationModels;
             }
             catch (Exception ex)
             {
@@ -30,9 +28,7 @@ namespace Client.Services
         {
             try
             {
-                var response = _service.EncryptedClient.Post(new GetNationsCountRequest(nationFilter));
-
-                return response.Count;
+                return _service.EncryptedClient.Post(new GetNationsCountRequest(nationFilter)).Count;
             }
             catch (Exception ex)
             {
@@ -46,9 +42,7 @@ namespace Client.Services
         {
             try
             {
-                var result = _service.EncryptedClient.Post(new AddOrUpdateNationRequest(nationModel));
-
-                return result.NationModel;
+                return _service.EncryptedClient.Post(new AddOrUpdateNationRequest(nationModel)).NationModel;
             }
             catch (Exception ex)
             {
@@ -62,9 +56,7 @@ namespace Client.Services
         {
             try
             {
-                var result = _service.EncryptedClient.Post(new DeleteNationsRequest(nationModels));
-
-                return result.Result;
+                return _service.EncryptedClient.Post(new DeleteNationsRequest(nationModels)).Result;
             }
             catch (Exception ex)
             {
@@ -78,9 +70,7 @@ namespace Client.Services
         {
             try
             {
-                var result = _service.EncryptedClient.Post(new GetDefaultNumerationDefaultRequest(numerationType, true));
-
-                return result;
+                return _service.EncryptedClient.Post(new GetDefaultNumerationDefaultRequest(numerationType, true));
             }
             catch (Exception ex)
             {

@@ -13,8 +13,7 @@ namespace Client.Services
         {
             try
             {
-                var response = _service.EncryptedClient.Post(new GetNumerationsRequest(filter));
-                return response;
+                return _service.EncryptedClient.Post(new GetNumerationsRequest(filter));
             }
             catch(Exception ex)
             {
@@ -27,8 +26,7 @@ namespace Client.Services
         {
             try
             {
-                var response = _service.EncryptedClient.Post(new GetNumerationsCountRequest(filter));
-                return response;
+                return _service.EncryptedClient.Post(new GetNumerationsCountRequest(filter));
             }
             catch(Exception ex)
             {
@@ -41,8 +39,7 @@ namespace Client.Services
         {
             try
             {
-                var response = _service.EncryptedClient.Post(new AddOrUpdateNumerationRequest(numerationsModel));
-                return response;
+                return _service.EncryptedClient.Post(new AddOrUpdateNumerationRequest(numerationsModel));
             }
             catch(Exception ex)
             {
@@ -55,8 +52,7 @@ namespace Client.Services
         {
             try
             {
-                var response = _service.EncryptedClient.Post(new DeleteNumerationsRequest(numerationsModels));
-                return response;
+                return _service.EncryptedClient.Post(new DeleteNumerationsRequest(numerationsModels));
             }
             catch(Exception ex)
             {
