@@ -172,7 +172,7 @@ namespace Common.Helper
                 {
                     row.Key.Expiration = row.Value.Expirations.Min();
                 }
-                row.Key.MixedLots = row.Value.Lots.Count > 1 || row.Value.Expirations.Count > 1 || string.Join(", ", row.Value.Lots).Length > 50;
+                row.Key.MixedLots = row.Value.Lots.Count > 1 || row.Value.Expirations.Count > 1 || string.Join(", ", row.Value.Lots).Length > LottiScadenze.LunghezzaLotto;
             }
         }
 
