@@ -108,7 +108,7 @@ namespace Client.Services
 
         private static bool serverSenzaAvvisi(Exception ex)
         {
-            var text = ex.Message + " " + (ex as ServiceStack.WebServiceException)?.ErrorMessage + " " + ex.GetBaseException().Message;
+            var text = ex.Message + " " + (ex as WebServiceException)?.ErrorMessage + " " + ex.GetBaseException().Message;
             return text.IndexOf("does not exist for this service", StringComparison.OrdinalIgnoreCase) >= 0;
         }
     }

@@ -170,7 +170,7 @@ namespace Client.Services
 
         private static string motivoIa(Exception ex)
         {
-            var text = ex.Message + " " + (ex as ServiceStack.WebServiceException)?.ErrorMessage + " " + ex.GetBaseException().Message;
+            var text = ex.Message + " " + (ex as WebServiceException)?.ErrorMessage + " " + ex.GetBaseException().Message;
             if (text.IndexOf("does not exist for this service", StringComparison.OrdinalIgnoreCase) >= 0) return Labels.IaServerNotUpdated;
             return ex.GetBaseException().Message;
         }

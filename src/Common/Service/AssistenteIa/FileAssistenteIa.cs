@@ -50,8 +50,8 @@ namespace Common.Helper
         /// </summary>
         const int RigaIntestazione = 3;
 
-        static readonly System.Globalization.CultureInfo _punto = System.Globalization.CultureInfo.InvariantCulture;
-        static readonly System.Globalization.CultureInfo _it = System.Globalization.CultureInfo.GetCultureInfo("it-IT");
+        static readonly CultureInfo _punto = CultureInfo.InvariantCulture;
+        static readonly CultureInfo _it = CultureInfo.GetCultureInfo("it-IT");
 
         /// <summary>
         /// Tipi di colonna della griglia Excel: il tipo decide il formato delle celle e
@@ -171,7 +171,7 @@ namespace Common.Helper
             int fine = Math.Max(0, intestazioni.Length - 1);
 
             // Titolo e sottotitolo con data e ora in testa; la tabella comincia alla riga 4.
-            intestazioneFoglio(foglio, stili, t.Titolo, fine, string.Format(NerpLabels._Labels.Labels.IaPdfGenerated,
+            intestazioneFoglio(foglio, stili, t.Titolo, fine, string.Format(_Labels.Labels.IaPdfGenerated,
                 DateTime.Now.ToString("dd/MM/yyyy HH:mm", _it)));
 
             IRow rigaIntestazioni = foglio.CreateRow(RigaIntestazione);
@@ -240,7 +240,7 @@ namespace Common.Helper
             ISheet foglio = wb.CreateSheet(nomeFoglio(_Labels.Labels.IaExcelCharts, 0, nomi));
             IDrawing disegni = foglio.CreateDrawingPatriarch();
             intestazioneFoglio(foglio, stili, _Labels.Labels.IaExcelCharts, 5,
-                string.Format(NerpLabels._Labels.Labels.IaPdfGenerated, DateTime.Now.ToString("dd/MM/yyyy HH:mm", _it)));
+                string.Format(_Labels.Labels.IaPdfGenerated, DateTime.Now.ToString("dd/MM/yyyy HH:mm", _it)));
             const int righe = 18, colonne = 6;
             int riga = RigaIntestazione;
             int rottura = 0;
@@ -518,7 +518,7 @@ namespace Common.Helper
         {
             v = 0;
             return s != null && _numero.IsMatch(s.Trim())
-                && double.TryParse(s.Trim(), System.Globalization.NumberStyles.Float, _punto, out v);
+                && double.TryParse(s.Trim(), NumberStyles.Float, _punto, out v);
         }
 
         static string vuotoSeTrattino(string s) => ((s ?? "").Trim() == "-") ? "" : s ?? "";
@@ -582,7 +582,7 @@ namespace Common.Helper
                 Intestazione.WrapText = true;
             }
 
-            public ICellStyle Cella(FileAssistenteIa.TipoColonna tipo, bool alterna, bool totale)
+            public ICellStyle Cella(TipoColonna tipo, bool alterna, bool totale)
             {
                 string chiave = $"{tipo}|{alterna}|{totale}";
                 ICellStyle s;
