@@ -19,12 +19,13 @@ namespace Common.Tests
         [Theory]
         [InlineData(DeviceImportType.Strixus, "8001234567890|12", "8001234567890", 12)]
         [InlineData(DeviceImportType.MOVI, "8001234567890|x", "8001234567890", 1)]
+        [InlineData(DeviceImportType.Generico, "8001234567890", "8001234567890", 1)]
         [InlineData(DeviceImportType.MOVI, "0000012345678|3", "12345678", 3)]
         [InlineData(DeviceImportType.OASI, "I0000000000000000000000800123456789000004201", "8001234567890", 42)]
         [InlineData(DeviceImportType.OASI, "8001234567890,7", "8001234567890", 7)]
-        [InlineData(DeviceImportType.OASI, "8001234567890", "8001234567890", 0)]
+        [InlineData(DeviceImportType.OASI, "8001234567890", "8001234567890", 1)]
         [InlineData(DeviceImportType.Sacos, "0000000123456 12", "123456", 12)]
-        [InlineData(DeviceImportType.Sacos, "0000000123456", "123456", 0)]
+        [InlineData(DeviceImportType.Sacos, "0000000123456", "123456", 1)]
         [InlineData(DeviceImportType.BrandOne, "ART  800123456789000 9", "8001234567890", 9)]
         [InlineData((DeviceImportType)99, "8001234567890       15", "8001234567890", 15)]
         public void EachFormatReadsItsFields(DeviceImportType type, string row, string barcode, int quantity)
@@ -64,7 +65,7 @@ namespace Common.Tests
                 Assert.Equal("Barcode|Descrizione|Stock|Prezzo|Note", DeviceHelper.GetHeaderExport(DeviceImportType.MOVI));
                 Assert.Null(DeviceHelper.GetHeaderExport(DeviceImportType.Generico));
                 Assert.Equal("8001234567890|Pasta|3.00|1.50|.", DeviceHelper.GetExportRow(DeviceImportType.MOVI, item));
-                Assert.Equal("8001234567890|Pasta|1.50|1.50", DeviceHelper.GetExportRow(DeviceImportType.Strixus, item));
+                Assert.Equal("8001234567890|Pasta|3.00|1.50", DeviceHelper.GetExportRow(DeviceImportType.Strixus, item));
                 Assert.Null(DeviceHelper.GetExportRow(DeviceImportType.BrandOne, item));
                 Assert.Null(DeviceHelper.GetExportRow(DeviceImportType.MOVI, new ItemForExportDeviceModel { Description = "no barcode" }));
             }

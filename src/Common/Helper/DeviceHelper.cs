@@ -89,7 +89,7 @@ namespace Common.Helper
                     case DeviceImportType.Strixus:
                     case DeviceImportType.MOVI:
                     case DeviceImportType.Generico:
-                        ret = row.Split('|')?[1].ToIntOrNull() ?? 1;
+                        ret = row.Split('|')?.ElementAtOrDefault(1).ToIntOrNull() ?? 1;
                         break;
                     case DeviceImportType.OASI:
                         if (row.ToLower().StartsWith("i"))
@@ -98,12 +98,12 @@ namespace Common.Helper
                         }
                         else
                         {
-                            ret = row.Split(',')?[1].ToIntOrNull() ?? 1;
+                            ret = row.Split(',')?.ElementAtOrDefault(1).ToIntOrNull() ?? 1;
                         }
                         break;
                     case DeviceImportType.Sacos:
 
-                        ret = row.Substring(14).Trim().ToIntOrNull() ?? 1;
+                        ret = row.Substring(Math.Min(14, row.Length)).Trim().ToIntOrNull() ?? 1;
                         break;
                     default:
                         ret = row.Substring(20).Trim().ToInt();
@@ -259,7 +259,7 @@ namespace Common.Helper
                 case DeviceImportType.Strixus:
                     if (item != null && !string.IsNullOrEmpty(item.Barcode))
                     {
-                        return item.Barcode + "|" + item.Description + "|" + item.Price.ToString("0.00") + "|" + item.Price.ToString("0.00");
+                        return item.Barcode + "|" + item.Description + "|" + item.Quantity.ToString("0.00") + "|" + item.Price.ToString("0.00");
                     }
                     break;
             }
